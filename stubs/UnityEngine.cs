@@ -327,7 +327,7 @@ namespace UnityEngine {
 
 		public static void Step () {
 			time += Time.deltaTime;
-			List<MonoBehaviour> live = scene.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
+			List<MonoBehaviour> live = Active<MonoBehaviour> ();
 			foreach (MonoBehaviour behaviour in live.Where (b => !b.awoken)) {
 				behaviour.awoken = true;
 				Call (behaviour, "Awake", null);
@@ -353,7 +353,7 @@ namespace UnityEngine {
 				}
 			}
 
-			List<Collider2D> colliders = scene.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<Collider2D> ()).ToList ();
+			List<Collider2D> colliders = Active<Collider2D> ();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
@@ -373,6 +373,11 @@ namespace UnityEngine {
 			destroyed.Clear ();
 			Input.keyDown = null;
 			Input.mouseButtonDown = false;
+		}
+
+		// The components of type T on the scene's active objects.
+		static List<T> Active<T> () {
+			return scene.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<T> ()).ToList ();
 		}
 
 		// Runs a coroutine to its next yield and schedules the one after.
