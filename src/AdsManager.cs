@@ -87,8 +87,8 @@ public class AdsManager
 
 	public void ShowRevMobFullScreen()
 	{
-		// Before initRevMob this does nothing except log.
-		if (_RevMob != null) {
+		// Before initRevMob, or once ads are turned off, this does nothing except log.
+		if (_FlagShowAds && _RevMob != null) {
 			_RevMob.ShowFullscreen ();
 		}
 		Debug.Log ("Revmob Full Screen..............");
@@ -101,6 +101,7 @@ public class AdsManager
 
 	public void ShowChartboostInterstitial()
 	{	
+		if (!_FlagShowAds) return;
 		Chartboost.showInterstitial (CBLocation.Default);
 		// Caches the next Chartboost interstitial right after showing this one.
 		CacheChartboostInterstitial ();
@@ -131,6 +132,7 @@ public class AdsManager
 
 	public void ShowAdMobBanner()
 	{
+		if (!_FlagShowAds) return;
 		// Each call creates and loads another banner.
 		BannerView bannerView = new GoogleMobileAds.Api.BannerView(_AdMobBannerAdUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
@@ -148,9 +150,10 @@ public class AdsManager
 
 	public void ShowAdMobInterstitial() 
 	{
-		// Shows only an ad that has finished loading; otherwise nothing happens and no new load
-		// starts. Needs LoadAdMobInterstitial to have run first, since the field starts null.
-		if (_AdMobInterstitial.IsLoaded()) {
+		// Shows only an ad that has finished loading, and only while ads are on; otherwise nothing
+		// happens and no new load starts. Needs LoadAdMobInterstitial to have run first, since the
+		// field starts null.
+		if (_FlagShowAds && _AdMobInterstitial.IsLoaded()) {
 			_AdMobInterstitial.Show();
 			// An interstitial is shown once, so a fresh one is created and loaded for the next
 			// call.
