@@ -64,17 +64,17 @@ public class Obstacle_generate : MonoBehaviour {
 	/// Each prefab has a one-in-three chance; Range(0, 3) yields only 0 to 2, so default never
 	/// runs.
 	/// </summary>
-	GameObject Get_Obstacle(GameObject circle, GameObject triangle, GameObject square){
+	GameObject Get_Obstacle(GameObject square, GameObject triangle, GameObject circle){
 		
 		int selected_obstacle = Random.Range (0, 3);
 		
 		switch (selected_obstacle) {
 		case 0:
-			return circle;
+			return square;
 		case 1:
 			return triangle;
 		case 2:
-			return square;
+			return circle;
 		default:
 			return triangle;
 		}
