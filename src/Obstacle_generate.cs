@@ -33,10 +33,10 @@ public class Obstacle_generate : MonoBehaviour {
 
 		// Random.Range with ints excludes the upper bound, so each lane picks one of two x
 		// positions evenly: blue -0.8 or -2.3, green 0.8 or 2.3.
-		int willGenerateBlue = Random.Range (0, 2);
-		int willGenerateGreen = Random.Range (0, 2);
+		int bluePosition = Random.Range (0, 2);
+		int greenPosition = Random.Range (0, 2);
 
-		if (willGenerateBlue == 0) {
+		if (bluePosition == 0) {
 			
 		
 			Instantiate(Get_Obstacle(square_blue,triangle_blue,circle_blue),
@@ -48,7 +48,7 @@ public class Obstacle_generate : MonoBehaviour {
 			            new Vector3(-2.3f,_Camera.transform.position.y+7, -1.0f),Quaternion.identity);
 		}
 		
-		if (willGenerateGreen == 0) {
+		if (greenPosition == 0) {
 			// Green spawns 11 above the camera and blue 7, keeping the lanes staggered.
 			Instantiate(Get_Obstacle(square_green,triangle_green,circle_green),
 			            new Vector3(0.8f,_Camera.transform.position.y+11,-1.0f),Quaternion.identity);
