@@ -76,10 +76,10 @@ public abstract class GameTest {
 	}
 }
 
-public class Jobs : GameTest {
+public class Gameplay : GameTest {
 
 	[Fact]
-	public void J01_StartUp () {
+	public void StartUp () {
 		Screen.width = 400;
 		Host.Build ();
 		Printed ();
@@ -101,7 +101,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J02_Play () {
+	public void Play () {
 		Run ("Play", "wait 0.1");
 		Assert.Contains ("Sound: button_click", Printed ());
 		Assert.True (Manager._MainMenu.activeSelf);
@@ -113,7 +113,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J03_Spawning () {
+	public void Spawning () {
 		Run ("Play", "wait 0.5");
 		StepUntil (() => Shapes ().Length > 0);
 		Assert.Equal (2.0, Engine.time, 1);
@@ -130,7 +130,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J04_Players () {
+	public void Players () {
 		Run ("Play", "wait 0.5");
 		float y = Player (1).position.y;
 		Run ("wait 1");
@@ -146,7 +146,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J05_TakingShapes () {
+	public void TakingShapes () {
 		Run ("Play", "wait 0.5");
 		GameObject circle = Place (Spawner.circle_blue, -0.8f, 1);
 		GameObject triangle = Place (Spawner.triangle_green, 0.8f, 2);
@@ -166,7 +166,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J06_MissedCircle () {
+	public void MissedCircle () {
 		Run ("Play", "wait 0.5");
 		GameObject circle = Place (Spawner.circle_blue, -2.3f, -1.2f);
 		Engine.Step ();
@@ -180,7 +180,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J07_GameOver () {
+	public void GameOver () {
 		EndRoundWithOnePoint ();
 		Vector3 stopped = Player (1).position;
 		Run ("wait 2");
@@ -198,7 +198,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J08_Retry () {
+	public void Retry () {
 		EndRoundWithOnePoint ();
 		Run ("retry");
 		Assert.Equal ("0", Text (Manager.scoreText));
@@ -212,7 +212,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J09_Home () {
+	public void Home () {
 		EndRoundWithOnePoint ();
 		Printed ();
 		Run ("home");
@@ -237,7 +237,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J10_PauseResume () {
+	public void PauseResume () {
 		Run ("Play", "wait 0.5");
 		Place (Spawner.circle_blue, -0.8f, 1);
 		Run ("wait 0.2", "pause", "wait 1");
@@ -255,7 +255,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J11_Music () {
+	public void Music () {
 		AudioSource music = Camera.main.GetComponent<AudioSource> ();
 		Image button = GameObject.Find ("BtnMusic").GetComponent<Image> ();
 		Run ("Music");
@@ -267,7 +267,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J12_Sound () {
+	public void Sound () {
 		AudioSource sounds = GameObject.Find ("SoundsManager").GetComponent<AudioSource> ();
 		Image button = GameObject.Find ("BtnSound").GetComponent<Image> ();
 		Run ("Sound");
@@ -283,7 +283,7 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J13_Leaderboard () {
+	public void Leaderboard () {
 		PlayerPrefs.SetInt ("BestScore", 42);
 		EndRoundWithOnePoint ();
 		Printed ();
@@ -292,13 +292,13 @@ public class Jobs : GameTest {
 	}
 
 	[Fact]
-	public void J14_MoreGames () {
+	public void MoreGames () {
 		Run ("moregames");
 		Assert.Matches ("(?s)Chartboost: interstitial shown.*RevMob: full screen shown", Printed ());
 	}
 
 	[Fact]
-	public void J15_Back () {
+	public void Back () {
 		Run ("back");
 		Assert.True (Application.quit);
 	}
